@@ -1,3 +1,5 @@
+using System.Reflection;
+
 /// <summary>
 /// Native error codes kept as private constants, so nothing outside this class can reach them as
 /// declared.
@@ -44,4 +46,19 @@ sealed class RdError
 	const int RDE_GET_HANDLE = 43;
 	const int RDE_DISK_FULL = 44;
 	const int RDE_SERVICE_DISABLED = 45;
+
+	/// <summary>
+	/// The name of the constant that holds the code, or the number when none does.
+	/// </summary>
+	internal static string GetName(int code)
+	{
+		foreach (FieldInfo field in typeof(RdError).GetFields(BindingFlags.NonPublic | BindingFlags.Static))
+		{
+			if ((int)field.GetValue(null) == code)
+			{
+				return field.Name;
+			}
+		}
+		return code.ToString();
+	}
 }
