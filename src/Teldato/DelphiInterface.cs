@@ -69,7 +69,7 @@ namespace Teldato
         /// scanner.
         /// </summary>
         [DllImport(@"sdklayer.dll", EntryPoint = "DiskCleanerTaskScanner_Start", CallingConvention = CallingConvention.StdCall, CharSet = CharSet.Unicode)]
-        internal static extern void DiskCleanerTaskScanner_Start(DiskCategories rc);
+        internal static extern void DiskCleanerTaskScanner_Start(DiskCategories dc);
 
         [DllImport(@"sdklayer.dll", EntryPoint = "DiskCleanerTaskScanner_Stop", CallingConvention = CallingConvention.StdCall, CharSet = CharSet.Unicode)]
         internal static extern void DiskCleanerTaskScanner_Stop();
