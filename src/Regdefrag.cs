@@ -31,7 +31,7 @@ internal sealed class Regdefrag
     internal static extern int rdGetLastError();
 
     /// <summary>
-    /// Starts the analysis prtocess.
+    /// Starts the analysis process.
     /// </summary>
     [DllImport("Regdefrag.dll", EntryPoint = "rdStartAnalysis", CallingConvention = CallingConvention.StdCall)]
     internal static extern int rdStartAnalysis();
